@@ -80,11 +80,12 @@ namespace CustomRevitInstaller2022
                 foreach (RevitProduct product in products)
                 {
                     // If more than one installed product matches revitVersion, the last one listed
-                    // wins; if none matches, targetFolder stays empty and the manifest path
-                    // becomes a bare backslash plus the file name.
+                    // wins; if none matches, targetFolder stays empty and the install fails.
                     if (product.Version == revitVersion)
                         targetFolder = product.AllUsersAddInFolder;
                 }
+                if (targetFolder == "")
+                    throw new InstallException(String.Format("{0} is not installed", revitVersion));
 
                 // Save the manifest file
                 asi = new FileInfo(targetFolder + "\\" + manifestName);
@@ -92,9 +93,9 @@ namespace CustomRevitInstaller2022
             }
             catch (Exception ex)
             {
-                // Any failure is shown and swallowed, so the install still completes even when no
-                // manifest was written.
+                // Any failure is shown and rethrown, so the setup program fails the install.
                 MessageBox.Show(String.Format("Error performing installer tasks: {0}", ex.Message));
+                throw;
             }
 
         }
@@ -122,15 +123,17 @@ namespace CustomRevitInstaller2022
                 // saved or was already removed.
                 if (File.Exists(toBeDeleted))
                     File.Delete(toBeDeleted);
-                
-                // let baseclass do its stuff
-                base.Uninstall(savedState);
             }
             catch (Exception ex)
             {
-                // Because the exception is swallowed, a failed delete leaves the manifest in place
-                // while the uninstall still completes.
+                // Any failure is shown and rethrown, so the setup program fails the uninstall.
                 MessageBox.Show(String.Format("Error performing uninstaller task: {0}", ex.Message));
+                throw;
+            }
+            finally
+            {
+                // let baseclass do its stuff, even when the manifest could not be deleted
+                base.Uninstall(savedState);
             }
         }
         #endregion

@@ -37,6 +37,13 @@ public class CustomRevitActionTests : IDisposable
     }
 
     [Fact]
+    public void InstallFailsWhenRevit2022IsNotInstalled()
+    {
+        Directory.Delete(Path.GetDirectoryName(manifest));
+        Assert.ThrowsAny<Exception>(() => Install());
+    }
+
+    [Fact]
     public void UninstallRemovesTheManifestAndPassesQuietlyWhenItIsGone()
     {
         IDictionary state = Install();
