@@ -59,11 +59,11 @@ namespace CustomRevitInstaller2022
 
 
                 // Add your addin files
-                FileInfo asi = new FileInfo(Context.Parameters["TARGETDIR"] + @"\Dlls\" + addinDLL);
+                FileInfo fileInfo = new FileInfo(Context.Parameters["TARGETDIR"] + @"\Dlls\" + addinDLL);
                 // A new GUID is generated on every install, so the add-in's id changes with each
                 // reinstall; uninstall never reads it, since it removes the manifest by file name
                 // alone.
-                RevitAddInApplication addinApp = new RevitAddInApplication(applicationName, asi.FullName, Guid.NewGuid(), "QuaterexFlatRoofDesigner.QuaterexFlatRoofExternalApp", "DorraVel");
+                RevitAddInApplication addinApp = new RevitAddInApplication(applicationName, fileInfo.FullName, Guid.NewGuid(), "QuaterexFlatRoofDesigner.QuaterexFlatRoofExternalApp", "DorraVel");
 
 
 
@@ -88,8 +88,8 @@ namespace CustomRevitInstaller2022
                     throw new InstallException(String.Format("{0} is not installed", revitVersion));
 
                 // Save the manifest file
-                asi = new FileInfo(targetFolder + "\\" + manifestName);
-                manifest.SaveAs(asi.FullName);
+                fileInfo = new FileInfo(targetFolder + "\\" + manifestName);
+                manifest.SaveAs(fileInfo.FullName);
             }
             catch (Exception ex)
             {
